@@ -115,7 +115,7 @@ public class CleaningArea : MonoBehaviour
 
             if (inputType == InputType.TAP || inputType == InputType.HOLD)
             {
-                if (Math.Abs(objs[0].transform.position.x - Camera.main.ScreenToWorldPoint(pos).x) <= touchDeadZone)
+                if (Math.Abs(tempObj.transform.position.x - Camera.main.ScreenToWorldPoint(pos).x) <= touchDeadZone)
                 {
                     grade = calculateGrade(pos);
                     OnHit(tempObj.objectType, grade);

@@ -1,0 +1,6 @@
+public enum InputGrade
+{
+    GOOD,
+    GREAT,
+    EXCELLENT
+}

@@ -1,0 +1,9 @@
+public enum ObjectType
+{
+    NONE,
+    DRUNK,
+    TRASH,
+    TABLE,
+    SOFA,
+    LIQUID
+}
