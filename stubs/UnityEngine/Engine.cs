@@ -31,13 +31,12 @@ namespace UnityEngine
             Input.touching = Input.wasTouching = false;
             Application.quitting = false;
             SceneManagement.SceneManager.LoadScene(scene);
+            Load();
             Step();
         }
 
         public static void Step()
         {
-            if (pending != null)
-                Load();
             Time.now += Time.deltaTime;
             foreach (var behaviour in Behaviours())
             {
@@ -56,6 +55,8 @@ namespace UnityEngine
                     Resume(routine);
             Physics();
             Input.wasTouching = Input.touching;
+            if (pending != null)
+                Load();
         }
 
         static MonoBehaviour[] Behaviours() =>
