@@ -138,11 +138,10 @@ public static class Host
 
     static GameObject Prefab<T>(string name, bool animated, params object[] fields) where T : ObjectSuperClass, new()
     {
-        var prefab = Make(name);
+        var prefab = Shown(name, 0, 0);
         prefab.SetActive(false);
         prefab.tag = "Object";
         prefab.AddComponent<BoxCollider2D>();
-        prefab.AddComponent<SpriteRenderer>().sprite = new Sprite(name);
         if (animated)
             prefab.AddComponent<Animator>();
         Add<T>(prefab, fields);

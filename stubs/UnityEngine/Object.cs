@@ -15,8 +15,6 @@ namespace UnityEngine
         public static implicit operator bool(Object obj) => !(obj is null || obj.destroyed);
         public static bool operator ==(Object a, Object b) => a ? (object)a == b : !b;
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public override bool Equals(object other) => base.Equals(other);
-        public override int GetHashCode() => base.GetHashCode();
 
         // Copies the GameObject with its components' fields; the copy is active, as a prefab's instance is.
         public static T Instantiate<T>(T original) where T : Object

@@ -20,7 +20,6 @@ public static class AkSoundEngine
 {
     public delegate void EventCallback(object in_cookie, AkCallbackType in_type, object in_info);
 
-    public static float tempo = 120;
     static readonly List<AkMusic> playing = new List<AkMusic>();
 
     public static void PostEvent(string name, GameObject gameObject)
@@ -54,11 +53,11 @@ public class AkMusic : MonoBehaviour
 {
     internal AkSoundEngine.EventCallback callback;
     internal object cookie;
+    const float beat = 60f / 120; // the music's tempo: 120 beats a minute
     float sinceBeat;
 
     void Update()
     {
-        float beat = 60 / AkSoundEngine.tempo;
         sinceBeat += Time.deltaTime;
         if (sinceBeat < beat)
             return;

@@ -28,11 +28,8 @@ public class TouchNHoldDetector : MonoBehaviour
             moved = false;
             held = false;
         }
-        if (Input.GetMouseButton(0) || Input.GetMouseButtonUp(0))
-        {
-            if (Vector2.Distance(startPosition, Input.mousePosition) >= swipeDistance)
-                moved = true;
-        }
+        if (Vector2.Distance(startPosition, Input.mousePosition) >= swipeDistance)
+            moved = true;
         if (moved || held)
             return;
 
