@@ -23,13 +23,13 @@ public class MusicController : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        CleaningArea.OnMiss += CleaningArea_OnMiss1;
+        CleaningArea.OnMiss += CleaningArea_OnMiss;
         CleaningArea.OnHit += CleaningArea_OnHit;
     }
 
     private void OnDestroy()
     {
-        CleaningArea.OnMiss -= CleaningArea_OnMiss1;
+        CleaningArea.OnMiss -= CleaningArea_OnMiss;
         CleaningArea.OnHit -= CleaningArea_OnHit;
     }
 
@@ -52,7 +52,7 @@ public class MusicController : MonoBehaviour
         }
     }
 
-    private void CleaningArea_OnMiss1(ObjectType obj)
+    private void CleaningArea_OnMiss(ObjectType obj)
     {
         switch (obj)
         {

@@ -16,9 +16,9 @@ public class PauseMenu : MonoBehaviour
         }
 
         children = transform.GetComponentsInChildren<Image>();
-        foreach (Image children in children)
+        foreach (Image child in children)
         {
-            children.gameObject.SetActive(false);
+            child.gameObject.SetActive(false);
         }
 
         pauseMenu = this;
@@ -26,21 +26,21 @@ public class PauseMenu : MonoBehaviour
 
     public void GameOver(int grade)
     {
-        foreach (Image children in children)
+        foreach (Image child in children)
         {
-            children.gameObject.SetActive(true);
-            if (children.gameObject.name == "CleanLevel")
+            child.gameObject.SetActive(true);
+            if (child.gameObject.name == "CleanLevel")
             {
                 switch (grade)
                 {
                     case 0:
-                        children.sprite = polaroids[0];
+                        child.sprite = polaroids[0];
                         break;
                     case 1:
-                        children.sprite = polaroids[1];
+                        child.sprite = polaroids[1];
                         break;
                     case 2:
-                        children.sprite = polaroids[2];
+                        child.sprite = polaroids[2];
                         break;
                     default:
                         break;
@@ -55,18 +55,18 @@ public class PauseMenu : MonoBehaviour
     public void Restart()
     {
         GameManager.gameManager.Restart();
-        foreach(Image children in children)
+        foreach(Image child in children)
         {
-            children.gameObject.SetActive(false);
+            child.gameObject.SetActive(false);
         }
     }
 
     public void MainMenu()
     {
         GameManager.gameManager.MainMenu();
-        foreach (Image children in children)
+        foreach (Image child in children)
         {
-            children.gameObject.SetActive(false);
+            child.gameObject.SetActive(false);
         }
     }
 }
