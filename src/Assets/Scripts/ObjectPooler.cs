@@ -14,7 +14,7 @@ public class ObjectPooler : MonoBehaviour
         pooledObjects = new List<GameObject>();
         for (int i = 0; i < pooledAmount; i++)
         {
-            GameObject obj = (GameObject)Instantiate(pooledObj);
+            GameObject obj = Instantiate(pooledObj);
             obj.SetActive(false);
             pooledObjects.Add(obj);
         }
@@ -31,7 +31,7 @@ public class ObjectPooler : MonoBehaviour
         }
         if (willGrow)
         {
-            GameObject obj = (GameObject)Instantiate(pooledObject);
+            GameObject obj = Instantiate(pooledObject);
             pooledObjects.Add(obj);
             return obj;
         }

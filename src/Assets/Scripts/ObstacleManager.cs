@@ -183,11 +183,11 @@ public class ObstacleManager : MonoBehaviour
                 // Calibrate tempo
                 foreach (Transform child in lanes.transform)
                 {
-                    float distToCleanSpot1 = child.GetComponent<Lane>().transform.position.y - CleaningArea.current.transform.position.y;
+                    float distToCleanSpot = child.GetComponent<Lane>().transform.position.y - CleaningArea.current.transform.position.y;
                     float incrementTimePerSignalIntervall = 8 * info.segmentInfo_fBeatDuration;
-                    float speed1 = distToCleanSpot1 / incrementTimePerSignalIntervall + info.segmentInfo_fBeatDuration / 3;
-                    child.GetComponent<Lane>().Speed = speed1;
-                    ScrollBackground.current.speed = speed1;
+                    float speed = distToCleanSpot / incrementTimePerSignalIntervall + info.segmentInfo_fBeatDuration / 3;
+                    child.GetComponent<Lane>().Speed = speed;
+                    ScrollBackground.current.speed = speed;
                 }
                 firstBeat = true;
             }
